@@ -1,0 +1,35 @@
+// Stand-in for the Android device's permission manager: keeps the permissions granted so far; a
+// request grants each permission asked for and calls back for it.
+using System;
+using System.Collections.Generic;
+
+public class AndroidPermissionCallback
+{
+    internal readonly Action<string> granted, denied;
+
+    public AndroidPermissionCallback(Action<string> granted, Action<string> denied)
+    {
+        this.granted = granted;
+        this.denied = denied;
+    }
+}
+
+public static class AndroidPermissionsManager
+{
+    public static readonly HashSet<string> granted = new HashSet<string>();
+
+    public static bool IsPermissionGranted(string permissionName)
+    {
+        return granted.Contains(permissionName);
+    }
+
+    public static void RequestPermission(string[] permissionNames, AndroidPermissionCallback callback)
+    {
+        Console.WriteLine("device: permission request " + string.Join(", ", permissionNames));
+        foreach (var permission in permissionNames)
+        {
+            granted.Add(permission);
+            callback.granted(permission);
+        }
+    }
+}
