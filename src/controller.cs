@@ -27,6 +27,7 @@ public class controller : MonoBehaviour {
         Time.timeScale = 1;
         // The label is "Level" plus the build index, so build index 3 logs "Level3".
         FirebaseAnalytics.LogEvent("LevelProgression", "Started", "Level" + SceneManager.GetActiveScene().buildIndex);
+        AndroidPermissionsUsage.Instance.InitiatePermissionsUsage();
     }
     private void Update()
     {
