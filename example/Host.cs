@@ -19,11 +19,11 @@ public class Host
     static readonly RuntimePlatform machine = Application.platform;
 
     public controller game;
-    public timer clock;
-    public deathcollision death;
-    public finalfinishpoint finish;
-    public GameObject player;
-    public MotionBlur blur;
+    timer clock;
+    deathcollision death;
+    finalfinishpoint finish;
+    GameObject player;
+    MotionBlur blur;
     public bool quit;
 
     public Host(bool android = false)

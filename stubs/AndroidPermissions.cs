@@ -5,12 +5,12 @@ using System.Collections.Generic;
 
 public class AndroidPermissionCallback
 {
-    internal readonly Action<string> granted, denied;
+    internal readonly Action<string> granted;
 
+    /// <summary>The device grants every request, so denied is never called.</summary>
     public AndroidPermissionCallback(Action<string> granted, Action<string> denied)
     {
         this.granted = granted;
-        this.denied = denied;
     }
 }
 
