@@ -36,13 +36,7 @@ namespace UnityEngine
         internal static void Frame(float length)
         {
             Time.deltaTime = length * Time.timeScale;
-            foreach (var behaviour in objects.ToArray().SelectMany(o => o.components.OfType<MonoBehaviour>().ToArray()))
-            {
-                if (behaviour.gameObject.activeSelf && behaviour.enabled)
-                {
-                    Send(behaviour, "Update");
-                }
-            }
+            Broadcast("Update");
             foreach (var routine in routines.ToArray())
             {
                 var wait = routine.body.Current as WaitForSeconds;
@@ -66,6 +60,18 @@ namespace UnityEngine
                 foreach (var component in zone.components.ToArray())
                 {
                     Send(component, "OnTriggerEnter", other);
+                }
+            }
+        }
+
+        /// <summary>Calls message on each enabled behaviour of the active objects.</summary>
+        internal static void Broadcast(string message)
+        {
+            foreach (var behaviour in objects.ToArray().SelectMany(o => o.components.OfType<MonoBehaviour>().ToArray()))
+            {
+                if (behaviour.gameObject.activeSelf && behaviour.enabled)
+                {
+                    Send(behaviour, message);
                 }
             }
         }
@@ -317,10 +323,7 @@ namespace UnityEngine.SceneManagement
             Engine.routines.Clear();
             active = new Scene { name = sceneName, buildIndex = Array.IndexOf(Engine.scenes, sceneName) };
             Engine.build(sceneName);
-            foreach (var behaviour in Engine.objects.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToArray())
-            {
-                Engine.Send(behaviour, "Start");
-            }
+            Engine.Broadcast("Start");
         }
     }
 }
