@@ -2,11 +2,11 @@ using UnityEngine;
 
 public class AndroidPermissionsUsage
 {
-    private const string WRITE_STORAGE_PEMISSSION = "android.permission.WRITE_EXTERNAL_STORAGE";
-    private const string READ_STORAGE_PEMISSSION = "android.permission.READ_EXTERNAL_STORAGE";
+    private const string WRITE_STORAGE_PERMISSION = "android.permission.WRITE_EXTERNAL_STORAGE";
+    private const string READ_STORAGE_PERMISSION = "android.permission.READ_EXTERNAL_STORAGE";
     private static AndroidPermissionsUsage _instance;
 
-    private string[] permissionNames = new string[] { WRITE_STORAGE_PEMISSSION, READ_STORAGE_PEMISSSION };
+    private string[] permissionNames = new string[] { WRITE_STORAGE_PERMISSION, READ_STORAGE_PERMISSION };
 
     public static AndroidPermissionsUsage Instance
     {
@@ -42,7 +42,7 @@ public class AndroidPermissionsUsage
 
         // Only the write permission is checked, so when it is already granted the read permission
         // is never requested either.
-        return AndroidPermissionsManager.IsPermissionGranted(WRITE_STORAGE_PEMISSSION);
+        return AndroidPermissionsManager.IsPermissionGranted(WRITE_STORAGE_PERMISSION);
     }
 
     private void AskForGrantPermissions()
