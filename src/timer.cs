@@ -23,7 +23,7 @@ public class timer : MonoBehaviour {
         if (TimeOfLevel > 0)
         {
            // The cast truncates, so 9.7 seconds shows "0 : 09".
-           TimerText.text = ToMiutesSeconds((int)TimeOfLevel);
+           TimerText.text = ToMinutesSeconds((int)TimeOfLevel);
 		  
 		 
         }
@@ -45,7 +45,7 @@ public class timer : MonoBehaviour {
         }
 	}
 
-    string ToMiutesSeconds(int time )
+    string ToMinutesSeconds(int time )
     {
        // For 125 seconds, minutes = 2 and seconds = 5, giving "2 : 05".
        int minutes=time / 60;
